@@ -20,10 +20,10 @@ public class EnemyCastle : MonoBehaviour
 	[SerializeField] private GameObject EnemyNPCInstance;
 
 	/// <summary>
-	/// Static, so it survives scene reloads via restart; only OnDestroy decrements it, and reaching
-	/// zero triggers the win.
+	/// The forts standing: Start counts one up and OnDestroy one down, so a scene unload leaves zero;
+	/// reaching zero triggers the win only when the last fort dies in combat.
 	/// </summary>
-	private static int    castlesLeft = 4;
+	private static int    castlesLeft;
 	private static PlayerCastle playerCastle;
 	
 	public           int  health = 25;
@@ -37,6 +37,7 @@ public class EnemyCastle : MonoBehaviour
 	
 	private void Start()
 	{
+		castlesLeft++;
 		maxHealth = health;
 		myColor = GetComponent<SpriteRenderer>().color;
 		playerCastle = FindObjectOfType<PlayerCastle>();
@@ -153,9 +154,9 @@ public class EnemyCastle : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		// Runs on any destroy, including scene unload, not only when a fort dies in combat.
+		// Runs on any destroy, including scene unload, so only a fort at 0 health brings the win.
 		castlesLeft--;
-		if (castlesLeft <= 0)
+		if (castlesLeft <= 0 && health <= 0)
 		{
 			FindObjectOfType<loader>().Win();
 		}
