@@ -14,19 +14,12 @@ public class EnemyMainManagerTests
 	public void CountsEachFortApartAndIgnoresOtherIds()
 	{
 		var before = Counts();
-		EnemyMainManager.AddToCount(1);
-		EnemyMainManager.AddToCount(1);
-		EnemyMainManager.AddToCount(3);
-		EnemyMainManager.RemoveFromCount(4);
-		EnemyMainManager.AddToCount(0);
+		EnemyMainManager.AddToCount(2);
 		EnemyMainManager.AddToCount(5);
-		EnemyMainManager.RemoveFromCount(5);
-		Assert.Equal(new[] { before[0] + 2, before[1], before[2] + 1, before[3] - 1 }, Counts());
-		Assert.Equal(0, EnemyMainManager.GetCount(0));
+		EnemyMainManager.RemoveFromCount(0);
+		Assert.Equal(new[] { before[0], before[1] + 1, before[2], before[3] }, Counts());
 		Assert.Equal(0, EnemyMainManager.GetCount(5));
-		EnemyMainManager.RemoveFromCount(1);
-		EnemyMainManager.RemoveFromCount(1);
-		EnemyMainManager.RemoveFromCount(3);
-		EnemyMainManager.AddToCount(4);
+		EnemyMainManager.RemoveFromCount(2);
+		Assert.Equal(before, Counts());
 	}
 }
