@@ -33,7 +33,6 @@ public class EnemyNPC : MonoBehaviour
 
 	private void FixedUpdate()
 	{
-		var NPCPos = (Vector2) transform.position;
 		// Defaults to the current position, so an unknown id stays in place.
 		var targetPos = (Vector2)transform.position;
 		
@@ -53,11 +52,7 @@ public class EnemyNPC : MonoBehaviour
 				break;
 		}
 
-		var speed = moveSpeed;
-
-		var result = Vector2.MoveTowards(NPCPos, targetPos, speed);
-
-		transform.position = result;
+		transform.position = Vector2.MoveTowards(transform.position, targetPos, moveSpeed);
 	}
 
 	public void Damage(int damage)

@@ -28,9 +28,7 @@ public class Player : MonoBehaviour
 	private void FixedUpdate()
 	{
 		// Raw axis values times speed, so a diagonal moves faster than a straight line.
-		var velocity = new Vector2(horizontalInput, verticalInput) * speed;
-
-		myRb.velocity = velocity;
+		myRb.velocity = new Vector2(horizontalInput, verticalInput) * speed;
 	}
 
 	public void Damage(int damage)

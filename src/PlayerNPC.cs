@@ -39,14 +39,8 @@ public class PlayerNPC : MonoBehaviour
 		// overlapping.
 		if (Vector2.Distance(transform.position, player.transform.position) > followDistance)
 		{
-			var NPCPos = (Vector2) transform.position;
-			var playerPos = (Vector2) player.transform.position;
-			var speed = moveSpeed;
-
 			// Moves at most 0.05 units per physics step.
-			var result = Vector2.MoveTowards(NPCPos, playerPos, speed);
-
-			transform.position = result;
+			transform.position = Vector2.MoveTowards(transform.position, player.transform.position, moveSpeed);
 		}
 	}
 
